@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update have empty bodies, so this component changes nothing at runtime.
+/// </summary>
+public class FixWaterBug : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update (){
+		
+	}
+}
