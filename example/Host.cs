@@ -27,6 +27,7 @@ public class Host
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
+		string name = line.Substring(line.IndexOf(w[0]) + w[0].Length).Trim();
 		switch (w[0])
 		{
 			case "quit":
@@ -35,12 +36,12 @@ public class Host
 				Look();
 				break;
 			case "where":
-				foreach (GameObject go in Active().Where(o => o.name == w[1] || o.tag == w[1]))
+				foreach (GameObject go in Active().Where(o => o.name == name || o.tag == name))
 					output.WriteLine(go.name + ": " + go.transform.position);
 				break;
 			case "press":
-				Button button = Active().Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null && b.name == w[1] && b.enabled);
-				if (button == null) output.WriteLine(w[1] + " cannot be pressed");
+				Button button = Active().Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null && b.name == name && b.enabled);
+				if (button == null) output.WriteLine(name + " cannot be pressed");
 				else button.onClick.Invoke();
 				break;
 			case "touch":

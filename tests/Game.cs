@@ -51,6 +51,26 @@ public sealed class Game
 		set => Field(field).SetValue(null, value);
 	}
 
+	/// <summary>The first component of that type on the live object of that name.</summary>
+	public object Component(string objectName, string type)
+	{
+		Type engineType = engine.GetType("UnityEngine.Engine");
+		foreach (object go in (System.Collections.IEnumerable)engineType.GetProperty("Objects").GetValue(null))
+			if ((string)go.GetType().GetProperty("name").GetValue(go) == objectName)
+			{
+				Type t = scripts.GetType(type) ?? engine.GetType("UnityEngine." + type);
+				return go.GetType().GetMethod("GetComponent").MakeGenericMethod(t).Invoke(go, null);
+			}
+		return null;
+	}
+
+	/// <summary>Calls a method of a live component, as another script of the game would.</summary>
+	public object Call(string objectName, string type, string method, params object[] args)
+	{
+		object component = Component(objectName, type);
+		return component.GetType().GetMethod(method).Invoke(component, args);
+	}
+
 	FieldInfo Field(string name)
 	{
 		string[] parts = name.Split('.');
