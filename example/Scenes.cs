@@ -162,7 +162,7 @@ public static class Scenes
 		mainCamera.waterBottomE = rows[4].ToArray();
 		mainCamera.waterBottomF = rows[5].ToArray();
 
-		Make("Dock", "Dock", null, 9, 0);
+		Make("Dock", "Dock", null, 12, 0);
 		Person("ChillDude", "ChillDude", -7.5f, "ChillDudeText", "ChillDudeText").AddComponent<ChillDude>().gameObject.AddComponent<AudioSource>();
 		Person("BlackGuy", null, -3, "BlackGuyText").AddComponent<BlackGuy>();
 		Person("AsianGuy", "AsianGuy", 1.5f, "AsianGuyText").AddComponent<AsianGuy>().boatSprites = Sprites("boat", 6);

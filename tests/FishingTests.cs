@@ -32,7 +32,7 @@ public class FishingTests
 		float start = X(game.Run("where Playa"));
 		string right = game.Run("touch 1000 360 2", "where Playa", "look");
 		Assert.True(X(right) > start + 2);
-		Assert.Contains("DistanceText: 6 meters from shore", right);
+		Assert.Contains("DistanceText: 9 meters from shore", right);
 		dynamic anim = game.Component("Playa", "Animator");
 		Assert.False(anim.GetBool("RowingRight"));
 		Assert.True(X(game.Run("wait 2", "touch 200 360 4", "wait 1", "where Playa")) < start);

@@ -30,7 +30,7 @@ public class StartTests
 		Assert.Contains("MoneyText: Money: $0", main);
 		Assert.Contains("RodText: Current rod: Casual Rod", main);
 		Assert.Contains("StorageText: Fish Storage: 0/1", main);
-		Assert.Contains("DistanceText: 10 meters from shore", main);
+		Assert.Contains("DistanceText: 13 meters from shore", main);
 		Assert.Contains(@"CurrentFighterText: Current Selection:\nNone", main);
 		Assert.Contains("InfoText:", main);
 		Assert.DoesNotContain("InfoText:", game.Run("wait 10", "look"));
