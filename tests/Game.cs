@@ -58,7 +58,7 @@ public sealed class Game
 		foreach (object go in (System.Collections.IEnumerable)engineType.GetProperty("Objects").GetValue(null))
 			if ((string)go.GetType().GetProperty("name").GetValue(go) == objectName)
 			{
-				Type t = scripts.GetType(type) ?? engine.GetType("UnityEngine." + type);
+				Type t = scripts.GetType(type) ?? engine.GetType("UnityEngine." + type) ?? engine.GetType("UnityEngine.UI." + type);
 				return go.GetType().GetMethod("GetComponent").MakeGenericMethod(t).Invoke(go, null);
 			}
 		return null;
