@@ -8,9 +8,17 @@ public class FishingTests
 	internal static Game Hooked(int seed = 1)
 	{
 		Game game = new Game("LoadScene", seed);
-		game.Run("wait 0.1", "swipe 640 500 300", "wait 0.1", "touch 200 360 2");
-		for (int i = 0; i < 300 && game.Run("where FishHooked") == ""; i++) game.Run("wait 0.1");
-		Assert.NotEqual("", game.Run("where FishHooked"));
+		game.Run("wait 0.1", "swipe 640 500 300", "wait 0.1");
+		return Bite(game);
+	}
+
+	// Lets the hook down 2 units and waits until a fish bites.
+	internal static Game Bite(Game game)
+	{
+		game.Run("touch 200 360 2");
+		dynamic hook = game.Component("Hook", "Hook");
+		for (int i = 0; i < 300 && !hook.fishOnHook; i++) game.Run("wait 0.1");
+		Assert.True(hook.fishOnHook);
 		return game;
 	}
 
@@ -123,7 +131,7 @@ public class FishingTests
 		Game game = Hooked();
 		// The arrow leaves the window 3 s after the bite, for 0.4 s.
 		game.Run("wait 3.06", "touch 1000 360 0.1");
-		Assert.Equal("", game.Run("where FishHooked"));
+		Assert.False(((dynamic)game.Component("Hook", "Hook")).fishOnHook);
 		Assert.Contains("StorageText: Fish Storage: 0/1", game.Run("wait 0.1", "look"));
 	}
 
