@@ -38,6 +38,7 @@ public class AdManager : MonoBehaviour {
 		// If no ad is ready, nothing changes, including the buttons.
 		if (Advertisement.IsReady(zone)){
 			Advertisement.Show(zone,options);
+			StartCoroutine(WaitForAd());
 			UIS.adButton.SetActive(false);
 			UIS.bonusButtons.SetActive(true);
 
