@@ -9,14 +9,12 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 up => new Vector2(0, 1);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) =>
 			Vector3.MoveTowards(current, target, maxDistanceDelta);
-		public override string ToString() => $"({x:F2}, {y:F2})";
 	}
 
 	public struct Vector3
@@ -24,7 +22,6 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) : this(x, y, 0) { }
-		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 left => new Vector3(-1, 0, 0);
@@ -35,7 +32,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		// Equal within 1e-5, as Unity compares vectors.
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
@@ -125,7 +121,7 @@ namespace UnityEngine
 	{
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static int Min(int a, int b) => Math.Min(a, b);
-		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
+		internal static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 	}
 
 	public static class Random
