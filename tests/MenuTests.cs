@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-	static Game Main()
+	static Game InMainScene()
 	{
 		Game game = new Game("LoadScene");
 		game.Run("wait 0.1");
@@ -15,7 +15,7 @@ public class MenuTests
 	[Fact]
 	public void TheMenuPausesTimeAndTheBoatUntilResumed()
 	{
-		Game game = Main();
+		Game game = InMainScene();
 		game.Run("press MenuButton", "wait 0.02");
 		Assert.Equal(0f, (float)game["Time.timeScale"]);
 		string before = game.Run("where Playa");
@@ -31,7 +31,7 @@ public class MenuTests
 	[Fact]
 	public void SoundButtonTogglesTheListener()
 	{
-		Game game = Main();
+		Game game = InMainScene();
 		Assert.Contains("SoundButtonText: No Sound", game.Run("press SoundButton", "look"));
 		Assert.True((bool)game["AudioListener.pause"]);
 		Assert.Equal(0f, (float)game["AudioListener.volume"]);
@@ -43,7 +43,7 @@ public class MenuTests
 	[Fact]
 	public void TheListsShowWhatIsUnlockedAndReturnClearsThem()
 	{
-		Game game = Main();
+		Game game = InMainScene();
 		game.Call("Playa", "PlayerScript", "CheckForAchievements", 5.5f, 0f);
 		string lists = game.Run("press MenuButton", "wait 0.02", "press AchievementsButton", "look");
 		Assert.DoesNotContain("ResumeButton", lists);
@@ -75,7 +75,7 @@ public class MenuTests
 	[Fact]
 	public void SaveButtonWritesTheSavedFieldsAndContinueBringsThemBack()
 	{
-		Game game = Main();
+		Game game = InMainScene();
 		game["PlayerScript.money"] = 321;
 		game["PlayerScript.currentRodInt"] = 2;
 		game["PlayerScript.currentBoatInt"] = 3;
