@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine: objects, game objects, components and transforms.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -130,7 +128,8 @@ namespace UnityEngine
 
 		internal IEnumerable<Transform> Hierarchy() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Hierarchy()));
 
-		Vector3 TransformPoint(Vector3 p)
+		// A point of this transform's space in the world; a box's world centre is its offset through it.
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 r = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return parent == null ? r : parent.TransformPoint(r);
@@ -155,9 +154,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
-
-		// A box's world centre: its offset through this transform.
-		internal Vector3 WorldPoint(Vector3 p) => TransformPoint(p);
 
 		public void SetParent(Transform p)
 		{

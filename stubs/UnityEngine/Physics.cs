@@ -55,7 +55,7 @@ namespace UnityEngine
 			}
 
 			var boxes = live.SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(c => c.enabled)
-				.Select(c => (c, body: Body(c.transform), centre: c.transform.WorldPoint(c.offset), size: Vector3.Scale(c.size, c.transform.lossyScale))).ToList();
+				.Select(c => (c, body: Body(c.transform), centre: c.transform.TransformPoint(c.offset), size: Vector3.Scale(c.size, c.transform.lossyScale))).ToList();
 			var now = new Dictionary<(BoxCollider2D, BoxCollider2D), bool>(new PairComparer());
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
