@@ -130,14 +130,14 @@ public static class Scenes
 		mainCamera.cod = Fish();
 		mainCamera.fishSprites = fishSprites;
 		cam.AddComponent<Rigidbody2D>().isKinematic = true;
-		Edge(cam, "ColliderTop", 0, 6, 4, 0.2f).AddComponent<ColliderTop>();
-		GameObject bottom = Edge(cam, "ColliderBottom", 0, -6, 4, 0.2f, "ColliderBottom");
+		Edge(cam, "ColliderTop", 0, 7.5f, 0.2f, 0.2f).AddComponent<ColliderTop>();
+		GameObject bottom = Edge(cam, "ColliderBottom", 0, -7.5f, 0.2f, 0.2f, "ColliderBottom");
 		bottom.AddComponent<ColliderBottom>();
 		bottom.GetComponent<BoxCollider2D>().enabled = false;
-		GameObject left = Edge(cam, "ColliderLeft", -13, 0, 1, 12);
+		GameObject left = Edge(cam, "ColliderLeft", -15, 0, 1, 12);
 		left.AddComponent<ColliderLeft>();
 		left.AddComponent<FishCollision>();
-		Edge(cam, "ColliderRight", 13, 0, 1, 12).AddComponent<ColliderRight>();
+		Edge(cam, "ColliderRight", 15, 0, 1, 12).AddComponent<ColliderRight>();
 
 		// Two groups of water 14 apart; the edge colliders meet a group's surface tile at its
 		// centre and move the group 28 ahead. Rows A-F lie 2 apart below it.

@@ -104,8 +104,24 @@ public class FishingTests
 	public void TheEdgeCollidersMoveTheWaterAhead()
 	{
 		Game game = new Game("LoadScene");
-		string moved = game.Run("wait 0.1", "touch 200 360 4", "where WaterGroup1");
+		string moved = game.Run("wait 0.1", "touch 200 360 4", "wait 2", "where WaterGroup1", "where WaterGroup0", "where Main Camera");
 		Assert.Contains("WaterGroup1: (-28.00, 0.00, 0.00)", moved);
+		Assert.Contains("WaterGroup0: (-14.00, 0.00, 0.00)", moved);
+		Assert.InRange(X(moved.Split('\n')[2]), -22f, -16f);
+	}
+
+	[Fact]
+	public void ADeepHookMovesEachRowOfDeepTilesDownOnceAndReelingMovesItBack()
+	{
+		Game game = new Game("LoadScene");
+		game["PlayerScript.currentRodInt"] = 5;
+		game.Run("wait 0.1", "swipe 640 500 300", "wait 0.1");
+		// At 30 m row F has moved down once, from -12, and row E twice, from -10.
+		string down = game.Run("touch 200 360 32", "where WaterBottomE", "where WaterBottomF");
+		Assert.Equal(2, Regex.Matches(down, @"WaterBottomE: \(-?\d+\.00, -34\.00,").Count);
+		Assert.Equal(2, Regex.Matches(down, @"WaterBottomF: \(-?\d+\.00, -24\.00,").Count);
+		string up = game.Run("touch 1000 360 4", "where WaterBottomE");
+		Assert.Equal(2, Regex.Matches(up, @"WaterBottomE: \(-?\d+\.00, -22\.00,").Count);
 	}
 
 	[Fact]
