@@ -36,7 +36,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game");
 
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName => Engine.SceneName(loadedLevel);
