@@ -192,12 +192,12 @@ public class AsianGuy : MonoBehaviour {
 		yield return new WaitForSeconds(delayTime);
 		asianGuyText.text = response;
 		asianGuyTextMesh.enabled = true;
-		if (replySoon) canReply = true;
+		if (replySoon && inConversation) canReply = true;
 		if (resetAfter){
 			yield return new WaitForSeconds(3f);
 			asianGuyText.text = "Let me know if you need another upgrade.\n(Swipe up to reply)";
+			if (inConversation) playerScript.playerText.text = "I need a boat.";
 			inConversation = false;
-			playerScript.playerText.text = "I need a boat.";
 		}
 	}
 

@@ -186,7 +186,7 @@ public class BlackGuy : MonoBehaviour {
 		yield return new WaitForSeconds(delayTime);
 		blackGuyText.text = response;
 		blackGuyTextMesh.enabled = true;
-		if (replySoon) canReply = true;
+		if (replySoon && inConversation) canReply = true;
 		if (resetAfter){
 			yield return new WaitForSeconds(3f);
 			blackGuyText.text = "Let me know if you have more fish to sell.\n(Swipe up to reply)";

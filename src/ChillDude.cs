@@ -229,12 +229,12 @@ public class ChillDude : MonoBehaviour {
 		yield return new WaitForSeconds(delayTime);
 		chillDudeText.text = response;
 		chillDudeTextMesh.enabled = true;
-		if (replySoon) canReply = true;
+		if (replySoon && inConversation) canReply = true;
 		if (resetAfter){
 			yield return new WaitForSeconds(3f);
 			chillDudeText.text = "Let me know when you're ready to fight.\n(Swipe up to reply)";
+			if (inConversation) playerScript.playerText.text = "I'm ready!";
 			inConversation = false;
-			playerScript.playerText.text = "I'm ready!";
 		}
 	}
 }

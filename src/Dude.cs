@@ -231,7 +231,7 @@ public class Dude : MonoBehaviour {
 				
 			dudeTextMesh.enabled = true;
 				
-		if (replySoon) {
+		if (replySoon && inConversation) {
 			canReply = true;
 		}
 			

@@ -336,6 +336,7 @@ public class Hook : MonoBehaviour {
 				if(whiteLine1Renderer.color == Color.white){
 					lerpTimer2 = 0f;
 					greenLines = false;
+					fadeToGreen = true;
 				}
 			}
 		}

@@ -5,6 +5,7 @@ public class OpponentTrigger : MonoBehaviour {
 	private BoxCollider2D col;
 
 	void Awake(){
+		theParent = transform.parent.gameObject;
 		// The delay gives the parent time to get its final scale before the collider is sized from
 		// it.
 		Invoke("SetParent", 0.2f);

@@ -455,8 +455,7 @@ public class PlayerScript : MonoBehaviour
                     else if(!wantToFish)
                     {
                         // Fishing can only be left with the hook within .8 of the line top.
-                        // Otherwise the swipe flips wantToFish without changing the animation or
-                        // the line.
+                        // Otherwise the swipe is undone and fishing goes on.
                         if(hook.transform.position.y > topPosition.y - .8f)
                         {
                             anim.SetBool("Fishing", false);
@@ -467,6 +466,7 @@ public class PlayerScript : MonoBehaviour
 
                             UIS.warningText.text = string.Empty;
                         }
+                        else wantToFish = true;
                     }
 
                     touchBegin = false;

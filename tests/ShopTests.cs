@@ -84,6 +84,24 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AnOfferThatComesAfterThePlayerRowedAwayCannotBeTaken()
+	{
+		foreach (string at in new[] { Dude, AsianGuy })
+		{
+			Game game = At(at, 150);
+			game.Run("swipe 640 300 500", "touch 200 360 1.5", "wait 2", "swipe 640 300 500", "wait 0.1");
+			Assert.Contains("MoneyText: Money: $150", game.Run("look"));
+		}
+		// With a fighter: ChillDude is left for BlackGuy, and BlackGuy for ChillDude.
+		Game caught = FishingTests.Caught();
+		caught.Run("swipe 640 500 300", "wait 0.1", "swipe 640 300 500", "touch 1000 360 " + BlackGuy, "wait 2", "swipe 640 300 500",
+			"touch 200 360 1.5", "wait 2", "swipe 640 300 500", "wait 1.1");
+		string look = caught.Run("look");
+		Assert.Contains("scene: MainScene", look);
+		Assert.Contains("StorageText: Fish Storage: 1/1", look);
+	}
+
+	[Fact]
 	public void DockPeopleSwapTheirIdleAnimations()
 	{
 		Game game = new Game("LoadScene");
