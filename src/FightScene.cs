@@ -45,7 +45,7 @@ public class FightScene : MonoBehaviour {
 		randomOpponent = Random.Range(0, opponents.Length);
 		screenFader = transform.Find ("ScreenFader").GetComponent<Image> ();
 		// Scale is the cube root of the weight divided by 10, e.g. 1000 kg → 10 / 10 = 1.
-		scale = Mathf.Pow((float) ChillDude.opponentKg, 1f/3) / 10;
+		scale = Mathf.Pow(ChillDude.opponentKg, 1f/3) / 10;
 		// The opponent is mirrored at x = -3 and the player's fish is placed at x = 3.
 		instance = Instantiate(opponents[randomOpponent], new Vector3(-3f, 0f, 0), Quaternion.Euler (0,180,0)) as GameObject;
 		instance.transform.localScale = new Vector3(scale, scale, scale);

@@ -76,19 +76,19 @@ public class FightScene2 : MonoBehaviour {
 		opponentTrigger = GameObject.FindGameObjectWithTag("OpponentTrigger");
 		currentFighter = GameObject.FindGameObjectWithTag ("CurrentFighter");
 		screenFader = transform.Find ("ScreenFader").GetComponent<Image> ();
-		scale = Mathf.Pow((float) ChillDude.opponentKg, 1f/3) / 10;
+		scale = Mathf.Pow(ChillDude.opponentKg, 1f/3) / 10;
 		// Integer division widens the species pool, e.g. 70 kg → 5 → Min(4+5, 21) = 9 → indices
 		// 0–8. The cap already reaches 21 from 238 kg.
-		int minusInt = (int) ChillDude.opponentKg / 14;
+		int extraFishes = (int) ChillDude.opponentKg / 14;
 		
-		int randomFloat;
+		int randomFish;
 		
 		if (ChillDude.opponentKg <= 280f) {
-			randomFloat = Random.Range(0, Mathf.Min(4 + minusInt, spriteNames.Length));
+			randomFish = Random.Range(0, Mathf.Min(4 + extraFishes, spriteNames.Length));
 		}
 		
 		else {
-		randomFloat = Random.Range(0, 21);
+		randomFish = Random.Range(0, spriteNames.Length);
 		}
 		
 		// Mass and sprites are written to the opponent prefab before Instantiate, so the clone
@@ -97,23 +97,23 @@ public class FightScene2 : MonoBehaviour {
 		
         fishRb2d.isKinematic = false;
 
-        fishRb2d.mass = spriteMass[randomFloat];
+        fishRb2d.mass = spriteMass[randomFish];
 
         fishSR = toBeInstantiated.GetComponent<SpriteRenderer>();
 
         fishSR2 = toBeInstantiated.transform.Find("Sprite2").GetComponent<SpriteRenderer>();
 
         // fishSprites holds two sprites per species, at 2i and 2i+1, so it needs 42 entries.
-        fishSR.sprite = fishSprites[randomFloat * 2];
+        fishSR.sprite = fishSprites[randomFish * 2];
 
-        fishSR2.sprite = fishSprites[randomFloat * 2 + 1];
+        fishSR2.sprite = fishSprites[randomFish * 2 + 1];
 		
 		instance = Instantiate(toBeInstantiated, new Vector3(-3, 0f, 1), Quaternion.Euler (0,180,0)) as GameObject;
 		
 		instance.transform.localScale = new Vector3(scale, scale, scale);
 
         // Produces names such as "125.4 kg Cod".
-        instance.name = System.Math.Round(ChillDude.opponentKg, 1) + " kg " + spriteNames[randomFloat];
+        instance.name = System.Math.Round(ChillDude.opponentKg, 1) + " kg " + spriteNames[randomFish];
 		
 		instance.layer = 0;
 

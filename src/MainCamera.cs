@@ -157,7 +157,7 @@ public class MainCamera : MonoBehaviour {
 			 
 		// The largest possible size grows with hook depth, e.g. at depth 50 the scale is between
 		// 0.1 and 0.6.
-		float scale = 0.1f + Random.Range(0, (float)(0.01f * hookScript.debth));
+		float scale = 0.1f + Random.Range(0, 0.01f * hookScript.debth);
 		instance.transform.localScale = new Vector3(scale, scale, scale);
 		instance.name = (float)System.Math.Round(instance.transform.localScale.x * 10 * (instance.transform.localScale.x * 10) * (instance.transform.localScale.x * 10), 1) + " kg " + toBeInstantiated.name;
 		Rigidbody2D instanceRB = instance.GetComponent<Rigidbody2D>();
