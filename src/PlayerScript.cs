@@ -117,16 +117,14 @@ public class PlayerScript : MonoBehaviour
         // "Going deep (5m)" and index 2 becomes "In deep shit  (15m)".
         for (int i = 0; i < debthAchievementsBase.Length; i++)
         {
-            string s = debthAchievementsBase[i];
-            debthAchievementsBase[i] = s + " (" + (((i + 1) * debthMultiply).ToString()) + "m)";
+            debthAchievementsBase[i] += " (" + (i + 1) * debthMultiply + "m)";
         }
 
         // Same in-place suffix for sizes. Index 0 becomes "Size matters (80kg)" and index 3
         // becomes "A true fisherman (320kg)".
         for (int i = 0; i < sizeAchievementsBase.Length; i++)
         {
-            string s = sizeAchievementsBase[i];
-            sizeAchievementsBase[i] = s + " (" + ((i + 1) * sizeMultiply).ToString() + "kg)";
+            sizeAchievementsBase[i] += " (" + (i + 1) * sizeMultiply + "kg)";
         }
 
         waterGroups = GameObject.FindGameObjectWithTag("WaterGroups");
